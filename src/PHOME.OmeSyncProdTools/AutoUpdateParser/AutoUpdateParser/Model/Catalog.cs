@@ -1,0 +1,10 @@
+using Torritix.Services.PHome.AutoUpdateParser.Model;
+
+
+namespace Torritix.Services.PHome.AutoUpdateParser.Model
+
+{
+    public class Catalog
+    {
+    }
+}

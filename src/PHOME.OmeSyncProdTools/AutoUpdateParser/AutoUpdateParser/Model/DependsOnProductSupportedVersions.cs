@@ -1,0 +1,6 @@
+namespace Torritix.Services.PHome.AutoUpdateParser.Model
+{
+    public class DependsOnProductSupportedVersions:Version
+    {
+    }
+}
