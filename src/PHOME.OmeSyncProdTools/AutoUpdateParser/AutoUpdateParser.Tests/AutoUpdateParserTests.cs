@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using Torritix.Services.PHome.AutoUpdateParser.Model;
 using Xunit;
 
 namespace Torritix.Services.PHome.AutoUpdateParser.Tests
