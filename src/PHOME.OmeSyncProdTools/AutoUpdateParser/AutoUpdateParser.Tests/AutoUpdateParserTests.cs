@@ -34,15 +34,20 @@ namespace Torritix.Services.PHome.AutoUpdateParser.Tests
         [Fact]
         public void GetDSAVersion_GivesHighestReleaseThatSupportsTheOmeVersion()
         {
-            var version = new AutoUpdateMetaDataParser().GetDSAVersion(catalogFolder, CatalogFileName, new[] { "2", "0", "0", "0" });
+            var parser = new AutoUpdateMetaDataParser();
 
-            Assert.Equal(new[] { "1", "1", "0", "0" }, version);
+            Assert.Equal(new[] { "2", "0", "0", "0" }, parser.GetDSAVersion(catalogFolder, CatalogFileName, new[] { "3", "0", "0", "0" }));
+            Assert.Equal(new[] { "1", "1", "0", "0" }, parser.GetDSAVersion(catalogFolder, CatalogFileName, new[] { "2", "0", "0", "0" }));
         }
 
         [Fact]
         public void Parse_ReadsTheDetailsOfTheGivenVersion()
         {
-            var software = new AutoUpdateMetaDataParser().Parse(catalogFolder, CatalogFileName, new[] { "1", "1", "0", "0" });
+            var parser = new AutoUpdateMetaDataParser();
+            Assert.Null(parser.Parse(catalogFolder, CatalogFileName, new[] { "1", "5", "0", "0" }));
+            parser.Parse(catalogFolder, CatalogFileName, new[] { "2", "0", "0", "0" });
+
+            var software = parser.Parse(catalogFolder, CatalogFileName, new[] { "1", "1", "0", "0" });
 
             var bundle = Assert.Single(software.SoftwareBundles);
             Assert.Equal("https://downloads.example.com/phome/dsa/", bundle.BaseLocation);

@@ -58,6 +58,7 @@ namespace Torritix.Services.PHome.AutoUpdateParser
         {
             var cat = new FileStream(filePath + "//" + fileName, FileMode.Open);
             _requiredDSAVersion = version;
+            swBundlesLst.Clear();
             XmlReader reader = null;
             try
             {
@@ -90,6 +91,7 @@ namespace Torritix.Services.PHome.AutoUpdateParser
         {
             var cat = new FileStream(filePath + "//" + fileName, FileMode.Open);
             _currentOMEVer = version;
+            _supportedList.Clear();
             XmlReader reader = null;
             try
             {
@@ -329,7 +331,7 @@ namespace Torritix.Services.PHome.AutoUpdateParser
         /// <returns></returns>
         private Product processProductElement(XmlNode root, XmlNamespaceManager nsmgr)
         {
-            var product = new Product();
+            Product product = null;
 
             var releases = root.SelectNodes(xpathProduct, nsmgr);
 
@@ -352,6 +354,7 @@ namespace Torritix.Services.PHome.AutoUpdateParser
                     VerifyVersion.isHigherVersion(_requiredDSAVersion,
                         catalogVersion) == 0)
                 {
+                    product = new Product();
                     var productIDNode = root.SelectSingleNode(xpathProductID, nsmgr);
                     product.ID = productIDNode != null ? productIDNode.InnerText : "";
 
