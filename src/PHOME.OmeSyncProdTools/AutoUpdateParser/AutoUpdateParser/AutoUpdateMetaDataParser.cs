@@ -105,7 +105,7 @@ namespace Torritix.Services.PHome.AutoUpdateParser
                     ConformanceLevel = ConformanceLevel.Auto,
                 };
                 reader = XmlReader.Create(cat, readerSettings);
-                ReadXMLToGetversion(reader);
+                ReadXMLToGetVersion(reader);
 
                 return _supportedList == null ? null : GetMaxValue();
             }
@@ -123,19 +123,18 @@ namespace Torritix.Services.PHome.AutoUpdateParser
         private string[] GetMaxValue()
         {
             var count = _supportedList.Count;
-            var min = _supportedList[0];
+            var max = _supportedList[0];
             if(count>1)
             {
                 for (int i = 1; i <count; i++)
                 {
-                    int isGreater = VerifyVersion.isHigherVersion(min,_supportedList[i]);
-                    if (isGreater > 0)
+                    if (VerifyVersion.isHigherVersion(max,_supportedList[i]) > 0)
                     {
-                        min = _supportedList[i];
+                        max = _supportedList[i];
                     }                    
                 }
             }
-            return min;
+            return max;
         }
 
         private TorritixSoftware ReadXML(XmlReader reader)
@@ -175,7 +174,7 @@ namespace Torritix.Services.PHome.AutoUpdateParser
             return null;
         }
         
-        private void ReadXMLToGetversion(XmlReader reader)
+        private void ReadXMLToGetVersion(XmlReader reader)
         {
 
             reader.MoveToContent();
@@ -187,7 +186,7 @@ namespace Torritix.Services.PHome.AutoUpdateParser
                         var elementName = reader.Name;
                         if (elementName.Equals("dm:Bundle"))
                         {
-                            processBundleElementTogetVersion(reader);
+                            processBundleElementToGetVersion(reader);
                         }
                         break;
 
@@ -415,9 +414,9 @@ namespace Torritix.Services.PHome.AutoUpdateParser
                 }
 
 
-                foreach (var product in tgtOSes)
+                foreach (var tgtOS in tgtOSes)
                 {
-                    foreach (var dependsOnProduct in product.DependsOnProducts)
+                    foreach (var dependsOnProduct in tgtOS.DependsOnProducts)
                     {
                         if (dependsOnProduct.Id == "OME")
                         {
@@ -464,7 +463,7 @@ namespace Torritix.Services.PHome.AutoUpdateParser
             subtreeReader.Close();
         }
 
-        private void processBundleElementTogetVersion(XmlReader reader)
+        private void processBundleElementToGetVersion(XmlReader reader)
         {
             XmlReader subtreeReader = reader.ReadSubtree();
             subtreeReader.MoveToContent();
