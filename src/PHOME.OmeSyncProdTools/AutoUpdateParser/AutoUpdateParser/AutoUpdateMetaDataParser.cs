@@ -45,7 +45,6 @@ namespace Torritix.Services.PHome.AutoUpdateParser
         private string[] _requiredDSAVersion;
         private List<SoftwareBundle> swBundlesLst = new List<SoftwareBundle>();
         private List<string[]> _supportedList = new List<string[]>();
-        private List<SoftwareBundle> SoftwareBundleLst = new List<SoftwareBundle>(); 
         public AutoUpdateMetaDataParser()
         {
         }
